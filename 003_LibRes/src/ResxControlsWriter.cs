@@ -52,7 +52,14 @@ namespace LibRes
                     continue;
                 }
                 // Resource keys are "siteName.Property", for example "imageList1.ImageSize".
-                writer.AddResource(compName + "." + propInfo.Name, property);
+                try
+                {
+                    writer.AddResource(compName + "." + propInfo.Name, property);
+                }
+                catch //the writer cannot serialize it (Mono's Cursor) so i skip it
+                {
+                    continue;
+                }
             }
 
         }
@@ -192,7 +199,14 @@ namespace LibRes
                             continue;
                         }                        
                     }                    
-                    writer.AddResource(prefix, property);
+                    try
+                    {
+                        writer.AddResource(prefix, property);
+                    }
+                    catch //the writer cannot serialize it (Mono's Cursor) so i skip it
+                    {
+                        continue;
+                    }
                 }                    
             }
 
