@@ -6,6 +6,7 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using LibRes;
 #endregion
 
 namespace ResxLib

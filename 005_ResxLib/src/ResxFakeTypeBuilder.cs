@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Reflection.Emit;
 using m7plib;
+using LibRes;
 using System.Windows.Forms;
 
 namespace ResxLib
