@@ -9,6 +9,7 @@ using System.Text;
 using Microsoft.Win32;
 using m7plib;
 using WpfLib;
+using ResxLib;
 
 namespace Xaml45
 {
@@ -58,6 +59,8 @@ namespace Xaml45
 		{
 			// Each load reloads settings, clears the log and returns to the editor view.
 			PrepareForNewData();
+			viewerView = new UserControl { Content = new TextBox { IsReadOnly = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
+				Text = new StreamReader(new MemoryStream(HexString.HexStringToByteArray(native)), new UTF8Encoding()).ReadToEnd() } };
 			MemoryStream s = new MemoryStream(HexString.HexStringToByteArray(translated));
 			// translated is hex text of UTF-8 bytes; the reader skips a leading byte order mark if
 			// there is one.
