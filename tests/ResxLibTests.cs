@@ -61,7 +61,8 @@ public class ResxLibTests
             Assert.Equal("Main", values["$this.Text"]);
             Assert.Equal("odd", values["odd1.Text"]);
             Assert.Equal("Acme.StandardTextBox, Acme", values[">>odd1.Type"]);
-            Assert.Equal(250, values["timer1.Interval"]);
+            Assert.Equal(typeof(Timer).AssemblyQualifiedName, values[">>timer1.Type"]);
+            Assert.Null(values["$this.TopLevel"]);
 
             localizer.SwitchView(false);
             Assert.True(viewer.Visible && !editor.Visible);

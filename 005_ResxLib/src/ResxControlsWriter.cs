@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -24,9 +25,14 @@ namespace ResxLib
             writer.AddResource(">>" + name + ".Name", siteName);
             writer.AddResource(">>" + name + ".Type", TypeString(obj));
 
+            bool fake = FakeTypesUtills.IsFakeClass(obj);
             foreach (PropertyInfo propInfo in obj.GetType().GetProperties())
             {
                 if (!propInfo.CanWrite || !propInfo.PropertyType.IsSerializable || propInfo.Name == "Name")
+                    continue;
+                // as the designer writes a localizable form: its localizable properties, and all that a fake type took from the resx
+                LocalizableAttribute localizable = (LocalizableAttribute)Attribute.GetCustomAttribute(propInfo, typeof(LocalizableAttribute));
+                if (!(fake && propInfo.DeclaringType == obj.GetType()) && (localizable == null || !localizable.IsLocalizable))
                     continue;
                 string key = name + "." + propInfo.Name;
                 try
