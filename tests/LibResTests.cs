@@ -31,6 +31,13 @@ public class LibResTests
         w.AddResource("odd1.Text", "odd");
         w.AddResource("odd1.Location", new Point(5, 50));
         w.AddResource("odd1.Size", new Size(80, 20));
+        w.AddResource(">>panel1.Name", "panel1");
+        w.AddResource(">>panel1.Type", typeof(Panel).AssemblyQualifiedName);
+        w.AddResource(">>panel1.Parent", "$this");
+        w.AddResource(">>label1.Name", "label1");
+        w.AddResource(">>label1.Type", typeof(Label).AssemblyQualifiedName);
+        w.AddResource(">>label1.Parent", "panel1");
+        w.AddResource("label1.Text", "inner");
         w.AddResource(">>timer1.Name", "timer1");
         w.AddResource(">>timer1.Type", typeof(Timer).AssemblyQualifiedName);
         w.AddResource("timer1.Interval", 250);
@@ -69,6 +76,7 @@ public class LibResTests
             Assert.Equal("Main", form.Text);
             Control button = form.Controls["button1"];
             Assert.Equal("OK", button.Text);
+            Assert.Equal("inner", form.Controls["panel1"].Controls["label1"].Text);
             Assert.Equal(new Point(10, 20), button.Location);
             FakeControl odd = Assert.IsType<FakeControl>(form.Controls["odd1"]);
             Assert.Equal("Acme.StandardTextBox, Acme", odd.originalItem.typeStr);
@@ -89,6 +97,7 @@ public class LibResTests
             Assert.Equal(new Point(5, 50), values["odd1.Location"]);
             Assert.Equal("Acme.StandardTextBox, Acme", values[">>odd1.Type"]);
             Assert.Equal(250, values["timer1.Interval"]);
+            Assert.Equal("panel1", values[">>label1.Parent"]);
         }
     }
 

@@ -63,6 +63,8 @@ public class ResxLibTests
             Assert.Equal("Acme.StandardTextBox, Acme", values[">>odd1.Type"]);
             Assert.Equal(typeof(Timer).AssemblyQualifiedName, values[">>timer1.Type"]);
             Assert.Null(values["$this.TopLevel"]);
+            Assert.Equal("panel1", values[">>label1.Parent"]);
+            Assert.Equal("inner", values["label1.Text"]);
 
             localizer.SwitchView(false);
             Assert.True(viewer.Visible && !editor.Visible);
