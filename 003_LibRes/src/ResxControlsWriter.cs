@@ -52,14 +52,7 @@ namespace LibRes
                     continue;
                 }
                 // Resource keys are "siteName.Property", for example "imageList1.ImageSize".
-                try
-                {
-                    writer.AddResource(compName + "." + propInfo.Name, property);
-                }
-                catch //the writer cannot serialize it (Mono's Cursor) so i skip it
-                {
-                    continue;
-                }
+                writer.AddResource(compName + "." + propInfo.Name, property);
             }
 
         }

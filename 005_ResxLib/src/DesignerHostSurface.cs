@@ -23,7 +23,6 @@ namespace ResxLib
       if (host == null || host.RootComponent == null || propertyGrid == null)
         return;
       propertyGrid.SelectedObject = host.RootComponent;
-      ((ISelectionService)GetService(typeof(ISelectionService))).SetSelectedComponents(new object[] { host.RootComponent });
     }
   }
 
