@@ -31,6 +31,7 @@ public class LibResTests
         w.AddResource("odd1.Text", "odd");
         w.AddResource("odd1.Location", new Point(5, 50));
         w.AddResource("odd1.Size", new Size(80, 20));
+        w.AddResource(">>odd1.ZOrder", "0");
         w.AddResource(">>panel1.Name", "panel1");
         w.AddResource(">>panel1.Type", typeof(Panel).AssemblyQualifiedName);
         w.AddResource(">>panel1.Parent", "$this");

@@ -61,6 +61,7 @@ public class ResxLibTests
             Assert.Equal("Main", values["$this.Text"]);
             Assert.Equal("odd", values["odd1.Text"]);
             Assert.Equal("Acme.StandardTextBox, Acme", values[">>odd1.Type"]);
+            Assert.Null(values["odd1.ZOrder"]);
             Assert.Equal(typeof(Timer).AssemblyQualifiedName, values[">>timer1.Type"]);
             Assert.Null(values["$this.TopLevel"]);
             Assert.Equal("panel1", values[">>label1.Parent"]);

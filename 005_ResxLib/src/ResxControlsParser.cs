@@ -53,7 +53,7 @@ namespace ResxLib
                     nonParentedControls.Remove(name);
                     GetOrAddItem((string)de.Value).children.Add(item);
                 }
-                else
+                else if (nameProp == "Name" || !key.StartsWith(">>")) //the designer's other ">>" entries (ZOrder) are no properties
                 {
                     ObjectPropertyDescription prop = new ObjectPropertyDescription();
                     prop.name = nameProp;
