@@ -94,13 +94,14 @@ namespace LibRes
 
 		public override void Dispose()
 		{
-			IComponentChangeService cc = host.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+			IComponentChangeService cc = host == null ? null : host.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
 			if ( cc != null ) 
 			{
 				cc.ComponentChanged -= new ComponentChangedEventHandler( OnComponentChanged );
 				cc.ComponentAdded -= new ComponentEventHandler( OnComponentAddedRemoved );
 				cc.ComponentRemoved -= new ComponentEventHandler( OnComponentAddedRemoved );
 			}
+			base.Dispose();
 		}
 
 		private void OnComponentChanged(object sender, ComponentChangedEventArgs ce)
@@ -133,7 +134,7 @@ namespace LibRes
 				}
 			}
 
-			controlsWriter.WriteToResx ((Control)designerHost.RootComponent, nonVisualComponents, null, outStream);
+			controlsWriter.WriteToResx (designerHost.RootComponent as Control, nonVisualComponents, null, outStream);
 
 			dirty = false;
 		}

@@ -13,17 +13,23 @@ namespace LibRes
         {
             MappingTypesData mappingData = null;
             XmlSerializer s = new XmlSerializer(typeof(MappingTypesData));
-            // FileMode.Open throws if the file is absent; the closes below are skipped when
-            // deserialization throws, leaving the file handle open.
+            // FileMode.Open throws if the file is absent; the closes below run even when
+            // deserialization throws.
             FileStream fs = new FileStream(file, FileMode.Open);
             XmlReaderSettings settings = new XmlReaderSettings();
             // DTDs are ignored and no resolver is set, so external entities are never fetched.
             settings.DtdProcessing = DtdProcessing.Ignore;
             settings.XmlResolver = null;
             XmlReader reader = XmlReader.Create(fs, settings);
-            mappingData = (MappingTypesData)s.Deserialize(reader);
-            reader.Close();
-            fs.Close();
+            try
+            {
+                mappingData = (MappingTypesData)s.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+                fs.Close();
+            }
             return mappingData;
         }
     }

@@ -94,7 +94,9 @@ namespace LibRes
 					if (obj is TreeView && property.name == "Nodes")
 					{
 						MethodInfo addFunc = info.PropertyType.GetMethod("Add", new Type[] { property.value.GetType() });
-						addFunc.Invoke(info.GetValue(obj, null), new object[] { property.value });
+						for (; i < properties.Count && properties[i].name.StartsWith(info.Name, StringComparison.InvariantCulture); ++i)
+							addFunc.Invoke(info.GetValue(obj, null), new object[] { properties[i].value }); //Nodes, Nodes1, Nodes2...
+						i--;
 						continue;
 					}
 				}

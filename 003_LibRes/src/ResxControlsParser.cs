@@ -55,7 +55,7 @@ namespace LibRes
                {
                   parentItem = new ResxControlItem();
                   allControls.Add(parentName, parentItem);
-                  nonParentedControls.Add(name, controlItem);
+                  nonParentedControls.Add(parentName, parentItem);
                }
                parentItem.embedded.Add(controlItem);
             }

@@ -112,9 +112,7 @@ namespace LibRes
             else if (control is ComboBox)
             {
                 int cont = 0;
-                // The loop casts every item to string, so a ComboBox holding any non-string object
-                // throws InvalidCastException and stops the whole write.
-                foreach (string item in ((ComboBox)control).Items)
+                foreach (object item in ((ComboBox)control).Items)
                 {
                     string name = control.Name + ".Items";
                     if (cont>0)
@@ -127,9 +125,7 @@ namespace LibRes
             else if (control is ListBox)
             {
                 int cont=0;
-                // Same rule as ComboBox: only string items are accepted, and a non-string item
-                // aborts the write.
-                foreach (string item in ((ListBox)control).Items)
+                foreach (object item in ((ListBox)control).Items)
                 {
                     string name =  control.Name + ".Items";
                     if (cont > 0)
@@ -153,11 +149,20 @@ namespace LibRes
                 if (!propInfo.CanWrite || !propInfo.PropertyType.IsSerializable)
                     continue; //skip non writable or non serializable
                 
-                // TreeView nodes are written under ".Nodes" from the TopNode value rather than as
-                // a "TopNode" resource; the GetValue here is not wrapped in try, so a throw aborts
-                // the write.
+                // In place of a "TopNode" resource, the TreeView's root nodes are written the
+                // designer way: "treeView1.Nodes", "treeView1.Nodes1", "treeView1.Nodes2".
                 if (control is TreeView && propInfo.Name == "TopNode")
-                    writer.AddResource(control.Name + ".Nodes", propInfo.GetValue(control, null));
+                {
+                    int cont = 0;
+                    foreach (TreeNode node in ((TreeView)control).Nodes)
+                    {
+                        string name = control.Name + ".Nodes";
+                        if (cont > 0)
+                            name += cont.ToString();
+                        writer.AddResource(name, node);
+                        cont++;
+                    }
+                }
                 else
                 {
                     string prefix="";
@@ -226,7 +231,8 @@ namespace LibRes
             ResXResourceWriter writer = new ResXResourceWriter(outResxStream);
             try
             {
-                WriteControl(rootControl, writer, customProperties);
+                if (rootControl != null) //a plain component root has no control tree
+                    WriteControl(rootControl, writer, customProperties);
                 
                 if (components != null)
                     foreach (IComponent component in components)
