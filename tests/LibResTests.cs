@@ -102,6 +102,58 @@ public class LibResTests
         }
     }
 
+    // Every root node of a tree and items that are no strings are written back; a key of an
+    // embedded part (split1.Panel1) ahead of its owner still leaves one tree.
+    [Fact]
+    public void WritesNodesItemsAndEmbeddedParts()
+    {
+        MemoryStream ms = new MemoryStream();
+        ResXResourceWriter w = new ResXResourceWriter(ms);
+        w.AddResource(">>$this.Name", "Form1");
+        w.AddResource(">>$this.Type", typeof(Form).AssemblyQualifiedName);
+        w.AddResource(">>split1.Panel1.Name", "split1.Panel1");
+        w.AddResource(">>split1.Panel1.Type", typeof(SplitterPanel).AssemblyQualifiedName);
+        w.AddResource(">>split1.Panel1.Parent", "split1");
+        w.AddResource(">>split1.Name", "split1");
+        w.AddResource(">>split1.Type", typeof(SplitContainer).AssemblyQualifiedName);
+        w.AddResource(">>split1.Parent", "$this");
+        w.AddResource(">>label1.Name", "label1");
+        w.AddResource(">>label1.Type", typeof(Label).AssemblyQualifiedName);
+        w.AddResource(">>label1.Parent", "split1.Panel1");
+        w.AddResource(">>tree1.Name", "tree1");
+        w.AddResource(">>tree1.Type", typeof(TreeView).AssemblyQualifiedName);
+        w.AddResource(">>tree1.Parent", "$this");
+        w.AddResource("tree1.Nodes", new TreeNode("one"));
+        w.AddResource("tree1.Nodes1", new TreeNode("two"));
+        w.AddResource(">>combo1.Name", "combo1");
+        w.AddResource(">>combo1.Type", typeof(ComboBox).AssemblyQualifiedName);
+        w.AddResource(">>combo1.Parent", "$this");
+        w.AddResource("combo1.Items", 7);
+        w.AddResource("combo1.Items1", 8);
+        w.AddResource(">>list1.Name", "list1");
+        w.AddResource(">>list1.Type", typeof(ListBox).AssemblyQualifiedName);
+        w.AddResource(">>list1.Parent", "$this");
+        w.AddResource("list1.Items", 3.5);
+        w.Generate();
+        using (DesignSurface surface = new DesignSurface())
+        {
+            Stream data = ms;
+            ms.Position = 0;
+            BasicHostLoader loader = new BasicHostLoader(ref data);
+            var errors = new System.Collections.Generic.List<Exception>();
+            loader.onException += (s, e) => errors.Add(e.e);
+            IDesignerHost host = Load(surface, loader);
+            Assert.Empty(errors);
+            Assert.Equal(1, ((SplitContainer)((Form)host.RootComponent).Controls["split1"]).Panel1.Controls.Count);
+            Stream written = new MemoryStream();
+            loader.WriteStream(ref written);
+            Hashtable values = ReadResx(written);
+            Assert.Equal("two", Assert.IsType<TreeNode>(values["tree1.Nodes1"]).Text);
+            Assert.Equal(8, values["combo1.Items1"]);
+            Assert.Equal(3.5, values["list1.Items"]);
+        }
+    }
+
     [Fact]
     public void TypeMappingAnswersTheUnknownType()
     {
@@ -134,10 +186,11 @@ public class LibResTests
     public void MappingFileResolvesTypes()
     {
         string file = Path.GetTempFileName();
-        File.WriteAllText(file, "<mappings><assemblies/><component name=\"Acme.Standard\" class=\"" + typeof(TextBox).AssemblyQualifiedName + "\"/></mappings>");
+        File.WriteAllText(file, "<mappings><assemblies/><component name=\"Acme.Standard\" class=\"" + typeof(TextBox).AssemblyQualifiedName + "\"/><component name=\"Acme.Link\" class=\"LinkLabel\"/></mappings>");
         CustomTypesResolver resolver = new CustomTypesResolver();
         resolver.LoadMappingData(new[] { MappingsSerializer.Deserialize(file) });
         Assert.Equal(typeof(TextBox), resolver.searchMapping(new ResxControlItem { typeStr = "Acme.StandardTextBox, Acme" }));
+        Assert.Equal(typeof(LinkLabel), resolver.searchMapping(new ResxControlItem { typeStr = "Acme.LinkText, Acme" }));
         Assert.Null(resolver.searchMapping(new ResxControlItem { typeStr = "Other.Widget" }));
         Assert.Equal("TextBox", resolver.searchStdTypeLike(new ResxControlItem { typeStr = "StandardTextBox" }).Name);
     }
