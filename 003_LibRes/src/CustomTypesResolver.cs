@@ -52,11 +52,13 @@ namespace LibRes
         /// <returns></returns>
         private Type getBestStdMatchByProperties(ResxControlItem item, Type[] possibleTypes)
         {
-            // The first substring match wins; the item itself is not yet consulted, so order
-            // follows GetExportedTypes.
-            if (possibleTypes.Length > 0)
-                return possibleTypes[0];
-            return null;
+            // The longest name wins (LinkLabel, not Label); the item itself is not yet
+            // consulted, so among equal names the order follows GetExportedTypes.
+            Type best = null;
+            foreach (Type type in possibleTypes)
+                if (best == null || type.Name.Length > best.Name.Length)
+                    best = type;
+            return best;
         }
 
         /// <summary>
@@ -125,14 +127,16 @@ namespace LibRes
         /// </summary>        
         private Type searchType(string typeName, List<Type> types)
         {
+            Type best = null;
             foreach (Type type in types)
             {
-                // Same rule as getTypesByNameLike: the type name must occur after the first
-                // character of typeName, case-insensitive; the first hit in list order wins.
-                if (typeName.IndexOf(type.Name, StringComparison.InvariantCultureIgnoreCase) > 0)
-                    return type;
+                // Unlike getTypesByNameLike, the type name may occur anywhere, so a mapping to a
+                // bare "TextBox" finds TextBox; case-insensitive, the longest name wins, the first
+                // in list order among equals.
+                if (typeName.IndexOf(type.Name, StringComparison.InvariantCultureIgnoreCase) >= 0 && (best == null || type.Name.Length > best.Name.Length))
+                    best = type;
             }
-            return null;
+            return best;
         }
 
         /// <summary>

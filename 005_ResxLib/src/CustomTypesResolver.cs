@@ -70,15 +70,17 @@ namespace ResxLib
 
        private Type searchType(string typeName, List<Type> types)
        {
+           Type found = null;
            foreach (Type t in types)
            {
-               if (typeName.IndexOf(t.Name, StringComparison.InvariantCultureIgnoreCase) >= 0)
+               // the longest contained name wins: LinkLabel, not Label
+               if (typeName.IndexOf(t.Name, StringComparison.InvariantCultureIgnoreCase) >= 0 && (found == null || t.Name.Length > found.Name.Length))
                {
-                   return t;
+                   found = t;
                };
            }
 
-           return null;
+           return found;
        }
 
 
