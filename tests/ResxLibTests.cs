@@ -79,20 +79,29 @@ public class ResxLibTests
         }
     }
 
+    // The mapping reaches viewer and editor through either way in, and new data replaces the viewer's form.
     [Fact]
-    public void TypeMappingReplacesTheFakeOnRawStreams()
+    public void TypeMappingReplacesTheFake()
     {
-        using (Form host = new Form())
-        {
-            ResxLocalizerForm localizer = Open(host);
-            localizer.OnTypeMapping += (s, e) => { if (e.objDesc.typeStr.StartsWith("Acme.")) e.typeType = typeof(TextBox); };
-            localizer.SetRawResx(LibResTests.DesignerResx(), LibResTests.DesignerResx());
-            Assert.Equal("odd", Assert.IsType<TextBox>(Translated(localizer).Controls["odd1"]).Text);
-            Assert.IsType<TextBox>(Field<ResxViewer>(localizer, "frmViewer").Controls[0].Controls["odd1"]);
-            MemoryStream raw = new MemoryStream();
-            localizer.GetRawResx(raw);
-            Assert.Equal(typeof(TextBox).AssemblyQualifiedName, LibResTests.ReadResx(raw)[">>odd1.Type"]);
-        }
+        foreach (bool rawStreams in new[] { false, true })
+            using (Form host = new Form())
+            {
+                ResxLocalizerForm localizer = Open(host);
+                localizer.OnTypeMapping += (s, e) => { if (e.objDesc.typeStr.StartsWith("Acme.")) e.typeType = typeof(TextBox); };
+                string hex = HexString.ByteArrayToHexString(LibResTests.DesignerResx().ToArray());
+                if (rawStreams)
+                    localizer.SetRawResx(LibResTests.DesignerResx(), LibResTests.DesignerResx());
+                else
+                    localizer.SetData(hex, hex);
+                Assert.Equal("odd", Assert.IsType<TextBox>(Translated(localizer).Controls["odd1"]).Text);
+                ResxViewer viewer = Field<ResxViewer>(localizer, "frmViewer");
+                Assert.IsType<TextBox>(viewer.Controls[0].Controls["odd1"]);
+                MemoryStream raw = new MemoryStream();
+                localizer.GetRawResx(raw);
+                Assert.Equal(typeof(TextBox).AssemblyQualifiedName, LibResTests.ReadResx(raw)[">>odd1.Type"]);
+                viewer.SetResxData(LibResTests.DesignerResx());
+                Assert.Single(viewer.Controls.Cast<Control>());
+            }
     }
 
     // Clicks the button and answers the file dialog it opens with the given file.
@@ -150,10 +159,11 @@ public class ResxLibTests
     public void MappingFileResolvesTypes()
     {
         string file = Path.GetTempFileName();
-        File.WriteAllText(file, "<mappings><component name=\"Acme.Standard\" class=\"" + typeof(TextBox).AssemblyQualifiedName + "\"/></mappings>");
+        File.WriteAllText(file, "<mappings><component name=\"Acme.Standard\" class=\"" + typeof(TextBox).AssemblyQualifiedName + "\"/><component name=\"Acme.Link\" class=\"LinkLabel\"/></mappings>");
         CustomTypesResolver resolver = new CustomTypesResolver();
         resolver.LoadMappingData(new System.Collections.Generic.List<MappingTypesData> { MappingsSerializer.Deserialize(file) });
         Assert.Equal(typeof(TextBox), resolver.searchMapping("Acme.StandardTextBox, Acme"));
+        Assert.Equal(typeof(LinkLabel), resolver.searchMapping("Acme.LinkText, Acme"));
         Assert.Null(resolver.searchMapping("Other.Widget"));
     }
 }

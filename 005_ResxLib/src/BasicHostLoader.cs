@@ -120,13 +120,14 @@ namespace ResxLib
 		// Disposes the base loader
 		public override void Dispose()
 		{
-			IComponentChangeService iccs = host.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+			IComponentChangeService iccs = host == null ? null : host.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
 			if (iccs != null)
 			{
 				iccs.ComponentChanged -= new ComponentChangedEventHandler(this.OnComponentChanged);
 				iccs.ComponentAdded -= new ComponentEventHandler(this.OnComponentAddedRemoved);
 				iccs.ComponentRemoved -= new ComponentEventHandler(this.OnComponentAddedRemoved);
 			}
+			base.Dispose();
 		}
 
 

@@ -25,11 +25,13 @@ namespace ResxLib {
             try
             {
                 XmlSerializer ser = new XmlSerializer(typeof(EditorSettings));
-                FileStream fs = new FileStream(settingsFile, FileMode.Open);
-                EditorSettings es = (EditorSettings)ser.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(settingsFile, FileMode.Open))
+                {
+                    EditorSettings es = (EditorSettings)ser.Deserialize(fs);
+                    fs.Close();
 
-                return es;
+                    return es;
+                }
             }
             catch
             {

@@ -18,9 +18,11 @@ namespace ResxLib
     {
         MappingTypesData mtd = null;
         XmlSerializer xmlSer = new XmlSerializer(typeof(MappingTypesData));
-        FileStream fs = new FileStream(file, FileMode.Open);
-        mtd = (MappingTypesData)xmlSer.Deserialize(fs);
-        fs.Close();
+        using (FileStream fs = new FileStream(file, FileMode.Open))
+        {
+            mtd = (MappingTypesData)xmlSer.Deserialize(fs);
+            fs.Close();
+        }
 
         return mtd;
     }

@@ -79,7 +79,7 @@ namespace ResxLib
 
     public Bitmap CaptureScreen()
     {
-      currentHostControl.CreateGraphics();
+      currentHostControl.CreateGraphics().Dispose();
       Bitmap bmp = new Bitmap(currentHostControl.Width, currentHostControl.Height);
       currentHostControl.DrawToBitmap(bmp, new Rectangle(0, 0, currentHostControl.Width, currentHostControl.Height));
       return (bmp);

@@ -64,6 +64,7 @@ namespace ResxLib
     public void SetData(string native, string translated)
     {
       frmEditor.onTypeMapping += onMapEvent;
+      frmViewer.onTypeMapping += onMapEvent;
 
       MemoryStream msNative     = new MemoryStream(m7p.HexString.HexStringToByteArray(native));
       MemoryStream msTranslated = new MemoryStream(m7p.HexString.HexStringToByteArray(translated));

@@ -44,6 +44,12 @@ namespace ResxLib
 
     public void SetResxData(Stream stream)
     {
+      if (root != null) // the form of the previous data
+      {
+        this.Controls.Remove(root);
+        root.Dispose();
+        root = null;
+      }
       stream.Position = 0;
       ResxControlsParser parser = new ResxControlsParser();
 
