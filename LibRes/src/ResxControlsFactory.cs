@@ -129,21 +129,21 @@ namespace LibRes
 
          foreach (ResxControlItem subItem in item.embedded)
          {
-            Type type1 = Type.GetType(subItem.typeStr);            
-				if (type1 == null)
-					type1 = GetMapping(subItem, typeof(FakeControl));
+            Type subType = Type.GetType(subItem.typeStr);            
+				if (subType == null)
+					subType = GetMapping(subItem, typeof(FakeControl));
             
-				if (type1 != null)
+				if (subType != null)
             {
-					ResxControlProperty nameProp1 = subItem.properties.Find((p) => p.name == "Name" );
-               string[] nameParam = ((string)nameProp1.value).Split(new char[]{'.'});
-					var name1 = nameParam[nameParam.Length - 1];
+					ResxControlProperty subNameProp = subItem.properties.Find((p) => p.name == "Name" );
+               string[] nameParam = ((string)subNameProp.value).Split(new char[]{'.'});
+					var subName = nameParam[nameParam.Length - 1];
 
-					var property = type.GetProperty(name1);
+					var property = type.GetProperty(subName);
 					if (property != null)
 					{
-						var compo1 = property.GetValue(newControl, null);
-						SetProperties(type1, compo1, subItem.properties);
+						var subObject = property.GetValue(newControl, null);
+						SetProperties(subType, subObject, subItem.properties);
 					}
 				}
 			}
@@ -179,11 +179,11 @@ namespace LibRes
          foreach (ResxControlItem subItem in item.embedded )
          {
             object compo = null;
-            ResxControlProperty nameProp1 = subItem.properties.Find( (p) => p.name == "Name" );
-            string[] nameParam = ((string)nameProp1.value).Split(new char[]{'.'});
-				var name1 = nameParam[nameParam.Length - 1];
+            ResxControlProperty subNameProp = subItem.properties.Find( (p) => p.name == "Name" );
+            string[] nameParam = ((string)subNameProp.value).Split(new char[]{'.'});
+				var subName = nameParam[nameParam.Length - 1];
 
-				var property = retObject.GetType().GetProperty(name1);
+				var property = retObject.GetType().GetProperty(subName);
 				if (property != null)
 				{
 					var val = property.GetValue(retObject, null);
@@ -192,11 +192,11 @@ namespace LibRes
 				if (compo==null)
 					continue;
 
-				Control.ControlCollection ccoll1 = null;
+				Control.ControlCollection subControls = null;
 				if (compo is Control)
-					ccoll1 = ((Control)compo).Controls;
+					subControls = ((Control)compo).Controls;
 				
-				if (ccoll1 != null)
+				if (subControls != null)
 				{
 					foreach (ResxControlItem childItem in subItem.children)
 					{
@@ -204,7 +204,7 @@ namespace LibRes
 						if (child != null)
 						{
 							if (child is Control)
-								ccoll1.Add((Control)child);
+								subControls.Add((Control)child);
 						}
 					}
 				}

@@ -24,22 +24,22 @@ namespace ResxLib
 
         public String DestPath
         {
-            get { return s_destPath; }
-            set { s_destPath = value; }
+            get { return destPath; }
+            set { destPath = value; }
         }
         public String DestType
         {
-            get { return s_destType; }
-            set { s_destType = value; }
+            get { return destType; }
+            set { destType = value; }
         }
         public String SourceType
         {
-            get { return s_sourceType; }
-            set { s_sourceType = value; }
+            get { return sourceType; }
+            set { sourceType = value; }
         }
 
-        private String s_destPath = String.Empty;
-        private String s_destType = String.Empty;
-        private String s_sourceType = String.Empty;
+        private String destPath = String.Empty;
+        private String destType = String.Empty;
+        private String sourceType = String.Empty;
     }
 }
