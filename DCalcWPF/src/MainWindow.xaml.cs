@@ -82,7 +82,7 @@ namespace DCalcWPF
             // with locale; the amount stays 500.
             speedingFine.Content = FIX_FINE.ToString("C");
             currentTime.Content = DateTime.Now.ToString();
-            currentLocale.Content = CultureInfo.CurrentCulture.NativeName.ToString();
+            currentLocale.Content = CultureInfo.CurrentCulture.NativeName;
             currentLanguage.Content = Properties.Resources.resLanguage;
 
             // Only en-US itself gets miles; every other culture, including other English ones,

@@ -152,13 +152,6 @@ namespace LibRes
 						retObject = host.CreateComponent( type );
 					else
 						retObject = host.CreateComponent( type, name );
-
-					IComponent iObject = (IComponent)retObject;
-
-					if ( iObject.Site != null && iObject.Site.Name != null )
-					{
-						string actualName = iObject.Site.Name;
-					}
 				}
 				else
 					retObject = Activator.CreateInstance( type );

@@ -186,8 +186,7 @@ namespace LibRes
 				var property = retObject.GetType().GetProperty(subName);
 				if (property != null)
 				{
-					var val = property.GetValue(retObject, null);
-					compo = val;
+					compo = property.GetValue(retObject, null);
 				}
 				if (compo==null)
 					continue;

@@ -77,7 +77,7 @@ namespace ResxLib
                if (typeName.IndexOf(t.Name, StringComparison.InvariantCultureIgnoreCase) >= 0 && (found == null || t.Name.Length > found.Name.Length))
                {
                    found = t;
-               };
+               }
            }
 
            return found;

@@ -32,7 +32,7 @@ namespace ResxLib
         static public Type CompileResultType(ObjectDescription objDesc, Type parentType)
         {
             TypeBuilder tb = GetTypeBuilder(objDesc, parentType);
-            ConstructorBuilder constructor = tb.DefineDefaultConstructor(
+            tb.DefineDefaultConstructor(
                     MethodAttributes.Public | MethodAttributes.SpecialName | MethodAttributes.RTSpecialName);
 
             foreach (ObjectPropertyDescription prop in objDesc.properties)
@@ -46,9 +46,7 @@ namespace ResxLib
 
             CreateProperty(tb, FakeTypesUtills.mlOriginalObjectDesc, typeof(ObjectDescription));
             
-            Type objectType = tb.CreateType();
-
-            return objectType;
+            return tb.CreateType();
         }
 
         static private string TrimTypeStr(string typeStr)
@@ -73,15 +71,13 @@ namespace ResxLib
             AssemblyName assemblyName = new AssemblyName(typeName);
             AssemblyBuilder assemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.Run);
             ModuleBuilder moduleBuilder = assemblyBuilder.DefineDynamicModule("MainModule");
-            TypeBuilder tb = moduleBuilder.DefineType(typeName,
+            return moduleBuilder.DefineType(typeName,
                     TypeAttributes.Public |
                     TypeAttributes.Class |
                     TypeAttributes.AutoClass |
                     TypeAttributes.UnicodeClass |
                     TypeAttributes.BeforeFieldInit |
                     TypeAttributes.AutoLayout, realParent);
-
-            return tb;
         }
 
         static private void CreateProperty(TypeBuilder tb, string propertyName, Type propertyType)
